@@ -1,5 +1,5 @@
-// Plays Unity's part for the tests: builds the player with its components, sends Start, and runs
-// a frame with the keys held in it.
+// Plays Unity's part for the tests: builds the player with its components, sends Start, runs a
+// frame with the keys held in it, and sends the messages that Unity's physics would send.
 using UnityEngine;
 using Xunit;
 
@@ -12,7 +12,7 @@ static class Host {
 		Application.LoadLevel("Test");
 		Input.Hold();
 		Time.deltaTime = 0.1f;
-		player = Thing("player", 0);
+		player = Thing("player");
 		player.AddComponent<SpriteRenderer>();
 		player.AddComponent<Rigidbody2D>();
 		T script = player.AddComponent<T>();
@@ -32,13 +32,29 @@ static class Host {
 		player.SendMessage("Update");
 	}
 
-	public static GameObject Enter (string name, float x = 0) {
-		GameObject g = Thing(name, x);
+	public static GameObject Enter (string name) {
+		GameObject g = Thing(name);
 		player.SendMessage("OnTriggerEnter2D", g.GetComponent<Collider2D>());
 		return g;
 	}
 
+	public static void Exit (GameObject g) {
+		player.SendMessage("OnTriggerExit2D", g.GetComponent<Collider2D>());
+	}
+
+	public static void Hit (GameObject g) {
+		player.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = g });
+	}
+
 	public static void Stand (GameObject ground, float normalX, float normalY) {
 		player.SendMessage("OnCollisionStay2D", new Collision2D { gameObject = ground, contacts = new[] { new ContactPoint2D { normal = new Vector2(normalX, normalY) } } });
+	}
+
+	public static Sprite Sprite () {
+		return player.GetComponent<SpriteRenderer>().sprite;
+	}
+
+	public static float X () {
+		return player.transform.position.x;
 	}
 }
