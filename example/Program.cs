@@ -64,7 +64,7 @@ Application.LoadLevel("Level1");
 playerscript ps = Player().AddComponent<playerscript>();
 Rigidbody2D body = ps.rigidbody2D;
 player.GetComponent<SpriteRenderer>().sprite = ps.umbrDownSprite;
-ps.respawnPoints = new[] { Make("respawn 1", -5), Make("respawn 2", 20) };
+ps.respawnPoints = new[] { Make("respawn 1", -5), Make("respawn 2", 10) };
 ps.floodWater = Flood("flood water");
 ps.floodGround = Flood("flood ground");
 ps.floodCloud = Flood("flood cloud");

@@ -285,9 +285,9 @@ public class playerscript : MonoBehaviour {
 		Vector3 closest = respawnPoints[0].transform.position;
 		for (int i = 1; i < respawnPoints.Length; i++) {
 			Vector3 current = respawnPoints[i].transform.position;
-			// The player's x cancels out, so this is current.x - closest.x < 1: each point is
-			// taken unless it lies at least 1 unit further right than the best so far.
-			if (current.x - gameObject.transform.position.x - (closest.x - gameObject.transform.position.x) < 1) {
+			// A point ahead of the player (at or right of its x) beats one behind, and the nearer
+			// of two ahead wins; with none ahead, the nearest one behind is taken.
+			if (closest.x < gameObject.transform.position.x ? current.x > closest.x : current.x >= gameObject.transform.position.x && current.x < closest.x) {
 				closest = respawnPoints[i].transform.position;
 			}
 		}

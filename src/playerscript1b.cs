@@ -211,8 +211,8 @@ public class playerscript1b : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Needs at least one respawn point; with the player's x cancelling out, a later point wins
-	/// unless it is 1 or more units further right than the best so far.
+	/// Needs at least one respawn point; takes the nearest point ahead of the player (at or right
+	/// of its x), or with none ahead the nearest one behind.
 	/// </summary>
 	public void Respawn () {
 		isPoking = false;
@@ -220,7 +220,7 @@ public class playerscript1b : MonoBehaviour {
 		Vector3 closest = respawnPoints[0].transform.position;
 		for (int i = 1; i < respawnPoints.Length; i++) {
 			Vector3 current = respawnPoints[i].transform.position;
-			if (current.x - gameObject.transform.position.x - (closest.x - gameObject.transform.position.x) < 1) {
+			if (closest.x < gameObject.transform.position.x ? current.x > closest.x : current.x >= gameObject.transform.position.x && current.x < closest.x) {
 				closest = respawnPoints[i].transform.position;
 			}
 		}

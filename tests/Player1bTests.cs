@@ -46,7 +46,7 @@ public class Player1bTests {
 	[Fact]
 	public void HazardsAndPickups () {
 		playerscript1b ps = Player1b();
-		ps.respawnPoints = new[] { Thing("respawn", -5) };
+		ps.respawnPoints = new[] { Thing("respawn", -5), Thing("respawn", -8) };
 		ps.floodWater = Thing("flood water");
 		ps.floodWater.SetActive(false);
 		GameObject blockage = Thing("blockage");

@@ -230,13 +230,13 @@ public class PlayerTests {
 	}
 
 	[Fact]
-	public void RespawnTakesEachPointUnlessOneUnitFurtherRight () {
+	public void RespawnTakesNearestPointAheadElseNearestBehind () {
 		playerscript ps = Player<playerscript>();
-		ps.respawnPoints = new[] { Thing("respawn", 0), Thing("respawn", 5), Thing("respawn", 0.5f) };
-		ps.Respawn();
-		Assert.Equal(0.5f, X());
-		ps.respawnPoints = new[] { Thing("respawn", 2), Thing("respawn", 3) };
+		ps.respawnPoints = new[] { Thing("respawn", -1), Thing("respawn", 5), Thing("respawn", 2), Thing("respawn", 9) };
 		ps.Respawn();
 		Assert.Equal(2, X());
+		ps.respawnPoints = new[] { Thing("respawn", -8), Thing("respawn", -3), Thing("respawn", -6) };
+		ps.Respawn();
+		Assert.Equal(-3, X());
 	}
 }
