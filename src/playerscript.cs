@@ -210,6 +210,7 @@ public class playerscript : MonoBehaviour {
 		if (Input.GetKeyDown (KeyCode.D)) {
 			isPoking = false;
 			isShielding = false;
+			isHiding = false;
 			// The umbrella can't be toggled on water or on a zipline; otherwise the floating or
 			// riding state would be left with the wrong sprite.
 			if (!onWater && !onZipline) {

@@ -115,7 +115,7 @@ public class PlayerTests {
 	}
 
 	[Fact]
-	public void ReleaseEndsPokeThenShieldThenHide () {
+	public void ReleaseEndsShieldThenHide () {
 		playerscript ps = Player<playerscript>();
 		Frame(D);
 		Frame(W);
@@ -123,11 +123,6 @@ public class PlayerTests {
 		Assert.True(ps.isHiding && ps.isShielding);
 		Frame(W);
 		Assert.Equal((false, true), (ps.isShielding, ps.isHiding));
-		Frame(W, D);
-		Frame(W, S);
-		Assert.True(ps.isHiding && ps.isPoking);
-		Frame(W);
-		Assert.Equal((false, true), (ps.isPoking, ps.isHiding));
 		Frame();
 		Assert.False(ps.isHiding);
 	}
