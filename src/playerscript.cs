@@ -174,8 +174,8 @@ public class playerscript : MonoBehaviour {
 			Vector2 velocity = rigidbody2D.velocity;
 			velocity.y = 0;
 			rigidbody2D.velocity = velocity;
-			// 0.017453292 is pi/180, so for example 30 degrees becomes about 0.52 radians.
-			float a = 0.017453292f*(zipline.transform.rotation.eulerAngles.z); //zipline z rotation in radians
+			// Mathf.Deg2Rad is pi/180, so for example 30 degrees becomes about 0.52 radians.
+			float a = Mathf.Deg2Rad*(zipline.transform.rotation.eulerAngles.z); //zipline z rotation in radians
 			Vector2 move = new Vector2(Mathf.Cos(a) ,Mathf.Sin (a));
 			transform.Translate (move * zipspeed * Time.deltaTime);
 		}

@@ -125,7 +125,7 @@ public class playerscript1b : MonoBehaviour {
 			Vector2 velocity = rigidbody2D.velocity;
 			velocity.y = 0;
 			rigidbody2D.velocity = velocity;
-			float a = 0.017453292f*(zipline.transform.rotation.eulerAngles.z); //zipline z rotation in radians
+			float a = Mathf.Deg2Rad*(zipline.transform.rotation.eulerAngles.z); //zipline z rotation in radians
 			Vector2 move = new Vector2(Mathf.Cos(a) ,Mathf.Sin (a));
 			transform.Translate (move * zipspeed * Time.deltaTime);
 		}

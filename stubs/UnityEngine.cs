@@ -194,6 +194,7 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float Deg2Rad = (float) (Math.PI / 180);
 		public static float Abs (float f) { return Math.Abs(f); }
 		public static float Sign (float f) { return f >= 0 ? 1 : -1; }
 		public static float Sin (float f) { return (float) Math.Sin(f); }
